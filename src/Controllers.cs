@@ -182,7 +182,7 @@ public class Controllers : MonoBehaviour {
 		}
 	}
 
-	void Horn ( bool value )
+	public void Horn ( bool value )
 	{
 		if(value) {
 			horn.Play();

@@ -3,14 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>
-/// Labels on the fuel button prefab; the prefab also needs a Button component.
-/// </summary>
-public class BuyFuel : MonoBehaviour {
-    public Text percent;
-    public Text price;
-}
-
-/// <summary>
 /// Fuel shop with one button per entry in percent plus a fill-up button, priced at pricePerLiter
 /// per percentage point.
 /// </summary>

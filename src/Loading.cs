@@ -4,15 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Chooses whether a Loading instance behaves as the loading screen or the logo screen.
-/// </summary>
-public enum Type
-{
-	LoadingType,
-	LogoType
-}
-
-/// <summary>
 /// Loads the next scene in the background and holds activation until progress and a minimum wait
 /// allow it.
 /// </summary>

@@ -140,7 +140,7 @@ public class SelectTravel : MonoBehaviour
             }
         }
         // Saves the current money and XP before the journey keys are written.
-        saveGame.Save(PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("XP"));
+        saveGame.Save(PlayerPrefs.GetInt("Money"), PlayerPrefs.GetInt("XP"), null);
         PlayerPrefs.SetInt("XP_Travel", xpTravel);
         PlayerPrefs.SetInt("Money_Travel", moneyTravel);
         // Written last; its presence is what Start and StartTravel treat as "journey in progress".

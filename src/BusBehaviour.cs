@@ -137,13 +137,11 @@ public class BusBehaviour : MonoBehaviour {
                 onFuel = false;
             }
             controller.isTurn = false;
-            // Turn with fuel at a tiny negative value still goes through its fuel != 0 branch, so
-            // isTurn is cleared first to be flipped back off.
-            controller.Turn();
 
             // Clamps to zero so Turn and TurnSound, which test fuel != 0, see an empty tank from
             // now on.
             controller.fuel = 0;
+            controller.Turn();
         }
 
 		if ( controller.fuel < 10 ) {

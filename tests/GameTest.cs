@@ -42,14 +42,15 @@ public abstract class GameTest
     /// <summary>From the logo through the loading screen to the dealership.</summary>
     protected void Dealership() { Run("wait 8"); }
 
-    /// <summary>From the logo through the loading screen to GamePlay, with bus number bus selected before.</summary>
+    /// <summary>Through the loading screen to GamePlay, with bus number bus selected before.</summary>
     protected BusBehaviour Drive(int bus = 0, int money = 1000)
     {
         PlayerPrefs.SetInt("ItsNew", 1);
         PlayerPrefs.SetInt("Bus", bus);
         PlayerPrefs.SetInt("Money", money);
-        Run("wait 7.2");
-        Assert.Equal("GamePlay", Scene);
+        if (Scene != "Logo") SceneManager.LoadScene(1);
+        for (int i = 0; i < 100 && Scene != "GamePlay"; i++) Run("wait 0.1");
+        Run("wait 0.1");
         return UnityEngine.Object.FindObjectOfType<BusBehaviour>();
     }
 }

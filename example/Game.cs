@@ -137,7 +137,6 @@ namespace Example
             {
                 Touch moving = new Touch
                 {
-                    fingerId = finger,
                     position = new Vector2(start.x + delta.x * Math.Min(i, 10), start.y + delta.y * Math.Min(i, 10)),
                     deltaPosition = i == 0 || i == 11 ? Vector2.zero : delta,
                     phase = i == 0 ? TouchPhase.Began : i == 11 ? TouchPhase.Ended : TouchPhase.Moved,

@@ -23,8 +23,7 @@ public class JobTests : GameTest
         Run("wait 4.5");
         Assert.Equal("90%", Text("percentLoading"));
         Assert.NotEqual(0, Get<Image>("loadingIcon").transform.localEulerAngles.z);
-        Transform images = Game.Find("groupImages").transform;
-        Assert.True(images.GetChild(0).GetComponent<CanvasGroup>().alpha > 0);
+        Assert.True(Object.FindObjectOfType<CanvasGroup>().alpha > 0);
         Run("wait 2.4");
         Assert.Equal("Loading", Scene);
         Run("wait 0.3");

@@ -180,7 +180,6 @@ namespace UnityEngine
                 {
                     asyncLoads.RemoveAt(0);
                     op.progress = 1;
-                    op.isDone = true;
                     LoadNow(op.buildIndex);
                 }
             }
@@ -337,7 +336,6 @@ namespace UnityEngine
     {
         internal int buildIndex;
         public float progress;
-        public bool isDone;
         public bool allowSceneActivation = true;
     }
 }
@@ -360,8 +358,6 @@ namespace UnityEngine.SceneManagement
             if (Engine.inFrame) Engine.pendingLoad = sceneBuildIndex;
             else Engine.LoadNow(sceneBuildIndex);
         }
-
-        public static void LoadScene(string sceneName) { LoadScene(Engine.SceneIndex(sceneName)); }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {

@@ -74,7 +74,6 @@ namespace UnityEngine
             foreach (Type type in types) AddComponent(type);
         }
 
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
@@ -100,18 +99,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             foreach (Component c in components) if (c is T t) return t;
-            return default(T);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in transform.children)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
             return default(T);
         }
 

@@ -11,11 +11,7 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
@@ -28,8 +24,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
         {

@@ -8,7 +8,7 @@ namespace UnityEngine.UI
 {
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor;
+        public Color highlightedColor, pressedColor;
     }
 
     public class Graphic : Behaviour
@@ -122,18 +122,17 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta;
+        public Vector2 delta;
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 
-    public enum EventTriggerType { PointerDown = 2, PointerUp = 3, Drag = 5 }
+    public enum EventTriggerType { PointerDown, PointerUp }
 
     /// <summary>The inspector's press and release wiring: each entry's callback runs on its event.</summary>
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
 
@@ -152,6 +151,5 @@ namespace UnityEngine.EventSystems
 
         public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
         public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
-        public void OnDrag(PointerEventData eventData) { Execute(EventTriggerType.Drag, eventData); }
     }
 }

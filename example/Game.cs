@@ -62,6 +62,7 @@ namespace Example
         }
 
         static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+        static string N(float value) { return value.ToString("0.##", CultureInfo.InvariantCulture); }
 
         /// <summary>One frame; the bus moves with its velocity, standing in for the physics engine.</summary>
         public string Step()
@@ -194,9 +195,13 @@ namespace Example
                     sb.Append("  [" + name + "] " + (button.interactable ? "can press" : "can't press")
                         + (button.image.sprite != null ? ", shows " + button.image.sprite.name : "") + "\n");
                 if (button == null && t.GetComponent<IPointerDownHandler>() != null) sb.Append("  (" + name + ") press and release\n");
+                Image image = t.GetComponent<Image>();
+                if (image != null && button == null)
+                    sb.Append("  " + name + ": image" + (image.sprite != null ? " " + image.sprite.name : "") + ", turned " + N(t.localEulerAngles.z)
+                        + (t.GetComponent<CanvasGroup>() != null ? ", alpha " + N(t.GetComponent<CanvasGroup>().alpha) : "") + "\n");
                 if (dropdown != null)
                     sb.Append("  " + name + ": " + dropdown.options[dropdown.value].text + " (option " + dropdown.value + " of " + dropdown.options.Count + ")\n");
-                if (slider != null) sb.Append("  " + name + ": " + slider.value.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
+                if (slider != null) sb.Append("  " + name + ": " + N(slider.value) + "\n");
             }
             BusBehaviour bus = UnityEngine.Object.FindObjectOfType<BusBehaviour>();
             if (bus != null) sb.Append(World(bus));
@@ -207,7 +212,7 @@ namespace Example
         {
             StringBuilder sb = new StringBuilder();
             Material paint = (Material)Inspector.Get(bus.GetComponent<BusLoad>(), "skinMaterial");
-            sb.Append("bus: " + bus.name + " at " + bus.transform.position + " heading " + Math.Round(bus.transform.eulerAngles.y)
+            sb.Append("bus: " + bus.name + " at " + bus.transform.position + " heading " + N(bus.transform.eulerAngles.y)
                 + ", paint " + paint.color + (paint.mainTexture != null ? " skin " + paint.mainTexture.name : "") + "\n");
             Transform cam = Camera.main.transform;
             Controllers c = UnityEngine.Object.FindObjectOfType<Controllers>();
@@ -220,15 +225,20 @@ namespace Example
             sb.Append("  engine " + (c.isTurn ? "on" : "off") + ", handbrake " + (c.isBrakeHand ? "on" : "off")
                 + ", brake " + (c.isBrake ? "on" : "off") + ", lights " + (c.light ? "on" : "off")
                 + ", door " + (bus.doorValue ? "open" : "closed") + ", gear " + (c.marcha == 0 ? "forward" : "reverse")
-                + ", throttle " + Math.Round(c.vertical, 2) + ", steering " + Math.Round(c.horizontal, 2) + ", fuel " + Math.Round(c.fuel, 2) + "\n");
-            sb.Append("  wheels: steer " + Math.Round(bus.wheels_Colliders[0].steerAngle, 1) + ", motor " + Math.Round(bus.wheels_Colliders[2].motorTorque)
-                + ", brake " + Math.Round(bus.wheels_Colliders[2].brakeTorque) + "\n");
-            sb.Append("  signals: left " + Math.Round(lights.GetFloat("_SignalingLeftForce"), 2) + ", right " + Math.Round(lights.GetFloat("_SignalingRightForce"), 2)
-                + ", brake light " + lights.GetFloat("_SignalingBrakeForce") + ", headlights " + lights.GetFloat("_LanternForce") + "\n");
+                + ", throttle " + N(c.vertical) + ", steering " + N(c.horizontal) + ", fuel " + N(c.fuel) + "\n");
+            sb.Append("  wheels: steer " + N(bus.wheels_Colliders[0].steerAngle) + ", motor " + N(bus.wheels_Colliders[2].motorTorque)
+                + ", brake " + N(bus.wheels_Colliders[2].brakeTorque) + "; needles: speed " + N(((Transform)Inspector.Get(bus, "speedArrow")).localEulerAngles.z)
+                + ", fuel " + N(((Transform)Inspector.Get(bus, "arrowFuel")).localEulerAngles.z) + "\n");
+            sb.Append("  signals: left " + N(lights.GetFloat("_SignalingLeftForce")) + ", right " + N(lights.GetFloat("_SignalingRightForce"))
+                + ", brake light " + N(lights.GetFloat("_SignalingBrakeForce")) + ", headlights " + N(lights.GetFloat("_LanternForce")) + "\n");
             sb.Append("  sounds: " + (playing.Count > 0 ? string.Join(", ", playing) : "none") + "\n");
             Camera map = GameObject.Find("miniMap_Camera").GetComponent<Camera>();
-            sb.Append("  minimap at " + map.transform.position + " size " + map.orthographicSize
-                + "; time x" + Time.timeScale + ", volume " + AudioListener.volume + (AudioListener.pause ? ", sound paused" : "") + "\n");
+            sb.Append("  minimap at " + map.transform.position + " size " + N(map.orthographicSize) + ", arrow heading "
+                + N(GameObject.Find("arrowPlayer").transform.eulerAngles.y) + "; time x" + N(Time.timeScale)
+                + ", volume " + N(AudioListener.volume) + (AudioListener.pause ? ", sound paused" : "") + "\n");
+            List<string> icons = new List<string>();
+            foreach (FloatingIcon icon in UnityEngine.Object.FindObjectsOfType<FloatingIcon>()) icons.Add(icon.name + " " + N(icon.transform.position.y));
+            sb.Append("  icons at height: " + string.Join(", ", icons) + "\n");
             return sb.ToString();
         }
     }

@@ -227,7 +227,7 @@ namespace Example
 
             GameObject fuelPanel = Ui("fuel_Panel", canvas, -1280, 0);
             FuelController fuel = fuelPanel.AddComponent<FuelController>();
-            fuel.arrowFuel = Ui("fuelShopNeedle", fuelPanel.transform).transform;
+            fuel.arrowFuel = Ui("fuelShopNeedle", fuelPanel.transform).AddComponent<Image>().transform;
             fuel.grid = Ui("fuelGrid", fuelPanel.transform).transform;
             fuel.button = assets.fuelButton;
             fuel.percent = new List<int> { 10, 25, 50 };

@@ -109,15 +109,16 @@ namespace Example
                 "frontalRightLight", Lamp("Light FR", t, 1, 5),
                 "rearLeftLight", Lamp("Light RL", t, -1, -5),
                 "rearRightLight", Lamp("Light RR", t, 1, -5),
-                "onEngine", Sound("Engine On Sound", t), "offEngine", Sound("Engine Off Sound", t),
-                "brake", Sound("Brake Sound", t), "brakeHand", Sound("Handbrake Sound", t),
-                "engine", Sound("Engine Sound", t), "engineSound", Curve(0, 0, 1, 1), "horn", Sound("Horn Sound", t),
+                "onEngine", Sound("Engine On Sound", t, 1.5f), "offEngine", Sound("Engine Off Sound", t, 1.2f),
+                "brake", Sound("Brake Sound", t, 1), "brakeHand", Sound("Handbrake Sound", t, 0.6f),
+                "engine", Sound("Engine Sound", t, 2, true, true), "engineSound", Curve(WrapMode.Default, 0, 0, 1, 1),
+                "horn", Sound("Horn Sound", t, 1, true),
                 "arrowFuel", Make("Fuel Needle", t, -0.5f, 1.8f, 4.5f).transform, "arrowFuel_MaxAngle", -135f,
                 "panel", new Material { name = "panel" }, "light", new Material { name = "lights" },
-                "emissionLoop", Curve(0, 0, 0.5f, 1, 1, 0),
+                "emissionLoop", Curve(WrapMode.Loop, 0, 0, 0.5f, 1, 1, 0),
                 "volante", Make("Steering Wheel", t, -0.6f, 1.6f, 4.6f).transform, "angleFactor", 0f, "volanteRot", 450f,
                 "speedArrow", Make("Speed Needle", t, -0.7f, 1.8f, 4.5f).transform, "speedArrow_MaxAngle", -240f,
-                "doorAnim", Make("Door", t, 1.2f, 1, 4).AddComponent<Animator>(), "doorSound", Sound("Door Sound", t));
+                "doorAnim", Make("Door", t, 1.2f, 1, 4).AddComponent<Animator>(), "doorSound", Sound("Door Sound", t, 1));
             Set(camera, "firstPos", Make("First Person View", t, -0.6f, 2.2f, 4).transform,
                 "wheelPos", Make("Wheel View", t, 1.6f, 0.6f, 2).transform,
                 "observationVision", Make("Observation View", t, 8, 4, 12).transform);

@@ -18,10 +18,13 @@ namespace Example
         public const float FrameTime = 1f / 60;
         public const string Commands = "tap NAME, press NAME, release NAME, drag NAME DX, set NAME VALUE, swipe DX DY, pinch DY, key AXIS V, speed KMH, go NAME, leave, wait SECONDS, screen";
         public readonly Assets assets;
+        /// <summary>Set once the game calls Application.Quit: the player is over.</summary>
+        public bool quit;
 
         public Game()
         {
             Engine.Reset();
+            Application.quitting += () => quit = true;
             assets = new Assets();
             new Scenes(assets);
             SceneManager.LoadScene(0);
@@ -33,6 +36,8 @@ namespace Example
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return "";
             string rest = line.Trim().Substring(words[0].Length).Trim();
+            // As in Unity, every behaviour of the scene has had its Start before input reaches it.
+            Engine.RunStarts();
             try
             {
                 switch (words[0])
@@ -104,7 +109,7 @@ namespace Example
             Button button = go == null ? null : go.GetComponent<Button>();
             if (button == null) return "no button " + name + " here\n";
             if (!Visible(go) || !button.interactable) return name + " can't be pressed\n";
-            button.onClick.Invoke();
+            Engine.Deliver(button.onClick.Invoke);
             return Step();
         }
 
@@ -113,9 +118,12 @@ namespace Example
             GameObject go = Find(name);
             if (go == null || !Visible(go)) return "no " + name + " on the screen\n";
             PointerEventData data = new PointerEventData { delta = new Vector2(drag ?? 0, 0) };
-            if (down && go.GetComponent<IPointerDownHandler>() != null) go.GetComponent<IPointerDownHandler>().OnPointerDown(data);
-            if (!down && go.GetComponent<IPointerUpHandler>() != null) go.GetComponent<IPointerUpHandler>().OnPointerUp(data);
-            if (drag.HasValue && go.GetComponent<IDragHandler>() != null) go.GetComponent<IDragHandler>().OnDrag(data);
+            Engine.Deliver(() =>
+            {
+                if (down && go.GetComponent<IPointerDownHandler>() != null) go.GetComponent<IPointerDownHandler>().OnPointerDown(data);
+                if (!down && go.GetComponent<IPointerUpHandler>() != null) go.GetComponent<IPointerUpHandler>().OnPointerUp(data);
+                if (drag.HasValue && go.GetComponent<IDragHandler>() != null) go.GetComponent<IDragHandler>().OnDrag(data);
+            });
             return Step();
         }
 
@@ -123,8 +131,9 @@ namespace Example
         {
             GameObject go = Find(name);
             if (go == null || !Visible(go)) return "no " + name + " on the screen\n";
-            if (go.GetComponent<Dropdown>() != null) go.GetComponent<Dropdown>().value = (int)Number(value);
-            else if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = Number(value);
+            float number = Number(value);
+            if (go.GetComponent<Dropdown>() != null) Engine.Deliver(() => go.GetComponent<Dropdown>().value = (int)number);
+            else if (go.GetComponent<Slider>() != null) Engine.Deliver(() => go.GetComponent<Slider>().value = number);
             else return name + " is no dropdown or slider\n";
             return Step();
         }
@@ -231,7 +240,8 @@ namespace Example
                 + ", fuel " + N(((Transform)Inspector.Get(bus, "arrowFuel")).localEulerAngles.z) + "\n");
             sb.Append("  signals: left " + N(lights.GetFloat("_SignalingLeftForce")) + ", right " + N(lights.GetFloat("_SignalingRightForce"))
                 + ", brake light " + N(lights.GetFloat("_SignalingBrakeForce")) + ", headlights " + N(lights.GetFloat("_LanternForce")) + "\n");
-            sb.Append("  sounds: " + (playing.Count > 0 ? string.Join(", ", playing) : "none") + "\n");
+            AudioSource hum = (AudioSource)Inspector.Get(bus, "engine");
+            sb.Append("  sounds: " + (playing.Count > 0 ? string.Join(", ", playing) : "none") + "; engine hum volume " + N(hum.volume) + ", pitch " + N(hum.pitch) + "\n");
             Camera map = GameObject.Find("miniMap_Camera").GetComponent<Camera>();
             sb.Append("  minimap at " + map.transform.position + " size " + N(map.orthographicSize) + ", arrow heading "
                 + N(GameObject.Find("arrowPlayer").transform.eulerAngles.y) + "; time x" + N(Time.timeScale)

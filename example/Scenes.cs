@@ -160,7 +160,7 @@ namespace Example
 
         static void Icon(Transform over)
         {
-            Make(over.name + " Icon", over, 0, 6).AddComponent<FloatingIcon>().anim = Curve(0, 0, 0.5f, 1, 1, 0);
+            Make(over.name + " Icon", over, 0, 6).AddComponent<FloatingIcon>().anim = Curve(WrapMode.Loop, 0, 0, 0.5f, 1, 1, 0);
         }
 
         void GamePlay()
@@ -211,7 +211,8 @@ namespace Example
             language.graphics_Text = Label("graphicsTab_Text", graphicsTab.transform);
             language.controls_Text = Label("controlsTab_Text", controlsTab.transform);
             GameObject graphicsPanel = Ui("graphics_Panel", m), controlsPanel = Ui("controls_Panel", m);
-            GameObject cities = Ui("nameCitys_Panel", m);
+            GameObject cities = Ui("nameCitys_Panel", canvas);
+            cities.SetActive(false);
             foreach (string city in new[] { "Central", "Norte", "Porto", "Serra", "Lago" }) Label(city + "_Text", cities.transform, city);
             controllers.settings = MakeSettings(Make("Settings", null), graphicsPanel.transform, controlsPanel.transform, volante, left, right);
             MiniMapBehaviour miniMapScript = miniMap.AddComponent<MiniMapBehaviour>();

@@ -175,10 +175,12 @@ public class BusBehaviour : MonoBehaviour {
 				wheels_Colliders[i].brakeTorque = brakeForce;
 				wheels_Colliders[i].motorTorque = 0;
 			} else {
-				// With the engine off the last torque values are left as set.
+				// With the engine off nothing drives the wheels.
 				if(controller.isTurn) {
 					wheels_Colliders[i].motorTorque = torque[controller.marcha] * controller.vertical;
 					wheels_Colliders[i].brakeTorque = 0;
+				} else {
+					wheels_Colliders[i].motorTorque = 0;
 				}
 			}
 		}

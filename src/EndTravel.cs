@@ -156,6 +156,7 @@ public class EndTravel : MonoBehaviour {
                 }
 
                 gameObject.SetActive(false);
+                concluded = false;
             }
         }
     }

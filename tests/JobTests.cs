@@ -120,7 +120,9 @@ public class JobTests : GameTest
         Run("tap return_Button");
         Assert.True(Get<Animator>("panelDefault").GetBool("Show"));
         Assert.Equal(0, Camera.main.transform.eulerAngles.y, 1);
+        Assert.False(game.quit);
         Assert.Contains("quit", Run("tap exitGame_Button"));
+        Assert.True(game.quit);
     }
 
     [Fact]
@@ -228,19 +230,31 @@ public class JobTests : GameTest
     {
         BusBehaviour bus = Drive();
         Controllers c = Controls;
+        AudioSource hum = (AudioSource)Inspector.Get(bus, "engine"), onEngine = (AudioSource)Inspector.Get(bus, "onEngine");
+        Assert.True(hum.isPlaying);
+        Assert.Equal(0, hum.volume);
         Run("tap turn_Button", "press accelerator_Pedal", "wait 0.25");
         Assert.True(c.isTurn);
         Assert.Equal(0.5f, c.vertical, 1);
         Run("wait 0.5");
         Assert.Equal(750, bus.wheels_Colliders[2].motorTorque);
-        Assert.True(((AudioSource)Inspector.Get(bus, "onEngine")).isPlaying);
+        Assert.True(onEngine.isPlaying);
+        Assert.True(hum.volume > 0);
 
         Run("speed 80", "wait 10");
+        Assert.False(onEngine.isPlaying);
         Assert.Equal("80Km/h", Text("speed_Text"));
         Assert.Equal(99, c.fuel, 1);
         Assert.Equal("Fuel: 99", Text("fuel_Text"));
         Assert.Equal(360 - 160, ((Transform)Inspector.Get(bus, "speedArrow")).localEulerAngles.z, 1);
         Assert.Equal(1, ((Material)Inspector.Get(bus, "panel")).GetFloat("_EmissionForce"));
+        Material lights = (Material)Inspector.Get(bus, "light");
+        Run("press right_Arrow", "wait 0.5");
+        float lit = lights.GetFloat("_SignalingRightForce");
+        Assert.True(lit > 0.8f);
+        Run("wait 1");
+        Assert.Equal(lit, lights.GetFloat("_SignalingRightForce"), 1);
+        Run("release right_Arrow");
 
         Run("press brake_Pedal", "wait 0.1");
         Assert.Equal(5000, bus.wheels_Colliders[3].brakeTorque);
@@ -255,7 +269,10 @@ public class JobTests : GameTest
         Assert.False(c.isTurn);
         Assert.Equal(0, c.fuel);
         Assert.True(((AudioSource)Inspector.Get(bus, "offEngine")).isPlaying);
+        Assert.Equal(0, hum.volume);
         Assert.Equal("Low fuel!", Text("help_Text"));
+        Run("release accelerator_Pedal", "wait 0.1");
+        Assert.Equal(0, bus.wheels_Colliders[2].motorTorque);
     }
 
     [Fact]
@@ -344,6 +361,7 @@ public class JobTests : GameTest
         Assert.Equal(1280, Get<SelectTravel>("travel_Panel").transform.localPosition.x);
         Run("wait 0.2");
         Assert.Equal(0, Get<SelectTravel>("travel_Panel").transform.localPosition.x);
+        Assert.Contains("Serra_Text: Serra", Run("screen"));
         Assert.Equal("Central p/ Serra", Text("destiny_Text#2"));
         Assert.Equal(Money(800), Text("pay_Text#2"));
         Assert.Equal("XP: 90", Text("xp_Text#2"));
@@ -361,6 +379,7 @@ public class JobTests : GameTest
         Assert.Equal(90, PlayerPrefs.GetInt("XP_Travel"));
         Assert.Equal(1280, Get<SelectTravel>("travel_Panel").transform.localPosition.x);
         Assert.Equal(125, map.orthographicSize);
+        Assert.DoesNotContain("Serra_Text", Run("screen"));
     }
 
     [Fact]
@@ -383,6 +402,13 @@ public class JobTests : GameTest
         Assert.Null(Game.Find("Porto End"));
         Assert.NotNull(Game.Find("Station Central"));
         Assert.NotNull(Game.Find("Station Norte"));
+
+        Run("go Station Central", "wait 0.1", "tap brakeHand_Button", "wait 0.1", "tap door_Button", "wait 4.1",
+            "tap travel_Button(Clone)#1", "tap accept_Button", "tap door_Button", "tap brakeHand_Button",
+            "go Porto End", "wait 0.1", "tap brakeHand_Button", "wait 0.1", "tap door_Button", "wait 0.1");
+        Assert.Equal(1100, PlayerPrefs.GetInt("Money"));
+        Assert.Equal(100, PlayerPrefs.GetInt("XP"));
+        Assert.False(PlayerPrefs.HasKey("IsTraveling"));
     }
 
     [Fact]
@@ -463,5 +489,7 @@ public class JobTests : GameTest
         Assert.InRange(icon.position.y, 6.8f, 7);
         Run("wait 1");
         Assert.InRange(icon.position.y, 6, 6.2f);
+        Run("wait 0.85");
+        Assert.InRange(icon.position.y, 6.8f, 7);
     }
 }

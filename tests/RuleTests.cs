@@ -29,6 +29,15 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Select_WorksFromTheDealershipsFirstFrame()
+    {
+        PlayerPrefs.SetInt("0_Buyed", 1);
+        for (int i = 0; i < 600 && Scene != "Concessionaria"; i++) Run("wait 0.02");
+        Run("tap select_Button", "wait 3.2");
+        Assert.Equal("GamePlay", Scene);
+    }
+
+    [Fact]
     public void Drive_HandbrakeAndLightsWorkOnlyWithTheEngineOn()
     {
         BusBehaviour bus = Drive();

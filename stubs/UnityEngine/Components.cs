@@ -43,12 +43,32 @@ namespace UnityEngine
 
     public class Light : Behaviour { }
 
+    /// <summary>A clip with a length and no sound.</summary>
+    public class AudioClip : Object
+    {
+        public float length { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+
+    /// <summary>Plays its clip for the clip's length, or on and on when it loops; plays when its object wakes if playOnAwake.</summary>
     public class AudioSource : Behaviour
     {
         public float volume = 1, pitch = 1;
+        public AudioClip clip;
+        public bool loop, playOnAwake = true;
+        float time;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { isPlaying = clip != null; time = 0; }
         public void Stop() { isPlaying = false; }
+
+        internal void Advance(float seconds)
+        {
+            if (isPlaying && !loop && (time += seconds) >= clip.length) isPlaying = false;
+        }
     }
 
     public static class AudioListener
@@ -63,15 +83,20 @@ namespace UnityEngine
         public Keyframe(float time, float value) { this.time = time; this.value = value; }
     }
 
-    /// <summary>Straight lines between its keys, clamped at the ends.</summary>
+    public enum WrapMode { Default = 0, Loop = 2 }
+
+    /// <summary>Straight lines between its keys, clamped at the ends, or repeated after the last key with postWrapMode Loop.</summary>
     public class AnimationCurve
     {
         public Keyframe[] keys;
+        public WrapMode postWrapMode;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public float Evaluate(float time)
         {
             if (keys.Length == 0) return 0;
+            float start = keys[0].time, end = keys[keys.Length - 1].time;
+            if (postWrapMode == WrapMode.Loop && time > end) time = start + (time - start) % (end - start);
             if (time <= keys[0].time) return keys[0].value;
             for (int i = 1; i < keys.Length; i++)
                 if (time <= keys[i].time)
@@ -144,7 +169,8 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { System.Console.WriteLine("url opened: " + url); }
-        public static void Quit() { System.Console.WriteLine("quit"); }
+        public static event System.Action quitting;
+        public static void Quit() { System.Console.WriteLine("quit"); quitting?.Invoke(); }
     }
 
     public static class PlayerPrefs

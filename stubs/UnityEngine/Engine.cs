@@ -75,7 +75,7 @@ namespace UnityEngine
                 if (go.transform.parent is null && go.activeInHierarchy) AwakeTree(go);
         }
 
-        /// <summary>Awake on every behaviour not yet awoken in an active object and its active children.</summary>
+        /// <summary>Awake on every behaviour not yet awoken in an active object and its active children; their sources that play on awake start.</summary>
         internal static void AwakeTree(GameObject go)
         {
             if (go.isAsset || !go.activeInHierarchy) return;
@@ -85,10 +85,12 @@ namespace UnityEngine
                     m.awoken = true;
                     Send(m, "Awake");
                 }
+                else if (c is AudioSource a && a.playOnAwake && !a.isPlaying) a.Play();
             foreach (Transform child in go.transform.children.ToArray()) AwakeTree(child.gameObject);
         }
 
-        static void RunStarts()
+        /// <summary>Start on every awoken, enabled behaviour that hasn't had it: at each frame, and before the host hands on input.</summary>
+        public static void RunStarts()
         {
             for (bool again = true; again;)
             {
@@ -131,11 +133,20 @@ namespace UnityEngine
             }
             if (method == null) return;
             try { method.Invoke(target, args); }
-            catch (TargetInvocationException e)
-            {
-                // As in Unity, an exception in a script is logged and the frame goes on.
-                Console.Error.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + type.Name + "." + message + ")");
-            }
+            catch (TargetInvocationException e) { Log(e.InnerException, type.Name + "." + message); }
+        }
+
+        /// <summary>Runs the player's input (a tap, a pointer event, a changed value) as the event system would.</summary>
+        public static void Deliver(Action input)
+        {
+            try { input(); }
+            catch (Exception e) { Log(e, e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name); }
+        }
+
+        // As in Unity, an exception in a script is logged and the game goes on.
+        static void Log(Exception e, string where)
+        {
+            Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + " (" + where + ")");
         }
 
         /// <summary>One frame of the given length in seconds, scaled by Time.timeScale.</summary>
@@ -144,6 +155,8 @@ namespace UnityEngine
             inFrame = true;
             frameCount++;
             RunStarts();
+            if (!AudioListener.pause)
+                foreach (AudioSource a in Object.FindObjectsOfType<AudioSource>()) a.Advance(seconds);
             fixedTime += seconds * Time.timeScale;
             while (fixedTime >= 0.02 - 1e-6)
             {

@@ -80,9 +80,9 @@ public class FuelController : MonoBehaviour
             Button btn = btnObj.GetComponent<Button>();
             btn.onClick.AddListener(()=> { BuyFuel(percentInt, priceFinally); });
 
-            // A package is enabled only if it fits in the tank: at fuel 80, the 25% button is off
-            // because 80 > 75.
-            if(controller.fuel <= check)
+            // A package is enabled only if it fits in the tank and the money covers it: at fuel 80,
+            // the 25% button is off because 80 > 75.
+            if(controller.fuel <= check && priceFinally <= money)
             {
                 btn.interactable = true;
             }
@@ -106,9 +106,8 @@ public class FuelController : MonoBehaviour
             BuyFuel(100 - Mathf.FloorToInt(controller.fuel), complete);
         });
 
-        // Enabled only while fuel <= 100 - floor(fuel): at 50 it is on (50 <= 50), at 51 it is off
-        // (51 > 49).
-        if(controller.fuel <= (100 - Mathf.FloorToInt(controller.fuel)))
+        // Enabled while the label shows a price (fuel <= 98) and the money covers it.
+        if(controller.fuel <= 98 && complete <= money)
         {
             btnComplete.interactable = true;
         }

@@ -104,7 +104,8 @@ public class Loading : MonoBehaviour {
 				return;
 			}
 
-			im = Instantiate(new GameObject(), groupImages);
+			im = new GameObject();
+			im.transform.SetParent(groupImages, false);
 			im.AddComponent<RectTransform>().sizeDelta = new Vector2(2800, 1100);
 			im.AddComponent<Image>().sprite = images[valueRandom];
 			im.GetComponent<Image>().preserveAspect = true;

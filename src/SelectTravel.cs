@@ -112,8 +112,8 @@ public class SelectTravel : MonoBehaviour
         moneyTravel = money;
         xpTravel = xp;
         var colors = btn.colors;
-        colors.highlightedColor = Color.HSVToRGB(44f, 44f, 44f);
-        colors.pressedColor = Color.HSVToRGB(44f, 44f, 44f);
+        colors.highlightedColor = Color.HSVToRGB(44f / 360f, 44f / 100f, 44f / 100f);
+        colors.pressedColor = Color.HSVToRGB(44f / 360f, 44f / 100f, 44f / 100f);
         btn.colors = colors;
         for (int i = 0; i < destinys.Length; i++)
         {

@@ -159,10 +159,9 @@ public class Settings : MonoBehaviour
         graphics_Dropdown.ClearOptions();
 
         // Carrega Dropdown com a lingua Portuguesa ou Inglesa
-        string[] options = new string[4] { texts[1], texts[2], texts[3], null };
-        // The fourth option gets null text. Dropdown values index into QualitySettings levels, so
-        // the option count should match the project's quality levels, or a saved level past the
-        // last option is clamped by the dropdown.
+        string[] options = new string[3] { texts[1], texts[2], texts[3] };
+        // Dropdown values index into QualitySettings levels, so the option count should match the
+        // project's quality levels, or a saved level past the last option is clamped by the dropdown.
         List<Dropdown.OptionData> graphics_options = new List<Dropdown.OptionData>();
 
         for (int i = 0; i < options.Length; i++)

@@ -109,14 +109,14 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Refuel_PackagesAreEnabledOnlyWhenTheyFit()
+    public void Refuel_PackagesAreEnabledOnlyWhenTheyFitAndArePaidFor()
     {
         Drive();
         Controls.fuel = 80;
         Run("go GasStation", "wait 3.2");
         Assert.True(Get<Button>("fuel_Button(Clone)#1").interactable);
         Assert.False(Get<Button>("fuel_Button(Clone)#2").interactable);
-        Assert.False(Get<Button>("fuel_Button(Clone)#4").interactable);
+        Assert.True(Get<Button>("fuel_Button(Clone)#4").interactable);
         Run("tap fuel_Button(Clone)#2");
         Assert.Equal(80, Controls.fuel);
 
@@ -126,6 +126,14 @@ public class RuleTests : GameTest
         Run("tap fuel_Button(Clone)#4");
         Assert.Equal(100.5f, Controls.fuel);
         Assert.Equal(1000 - 30 - 178, PlayerPrefs.GetInt("Money"));
+        Assert.False(Get<Button>("fuel_Button(Clone)#4").interactable);
+
+        Run("tap fuelExit_Button", "leave");
+        Controls.fuel = 30;
+        PlayerPrefs.SetInt("Money", 100);
+        Run("go GasStation", "wait 3.2");
+        Assert.True(Get<Button>("fuel_Button(Clone)#2").interactable);
+        Assert.False(Get<Button>("fuel_Button(Clone)#3").interactable || Get<Button>("fuel_Button(Clone)#4").interactable);
     }
 
     [Fact]

@@ -210,14 +210,14 @@ namespace UnityEngine
     public enum ShadowQuality { Disable, HardOnly, All }
     public enum ShadowResolution { Low, Medium, High, VeryHigh }
 
-    /// <summary>Four quality levels, one per graphics option; a level sets textures, anti-aliasing and shadows.</summary>
+    /// <summary>Three quality levels, one per graphics option; a level sets textures, anti-aliasing and shadows.</summary>
     public static class QualitySettings
     {
         internal const int defaultLevel = 2;
-        static readonly int[] textureLimits = { 2, 1, 0, 0 };
-        static readonly int[] samples = { 0, 2, 4, 8 };
-        static readonly ShadowQuality[] shadowLevels = { ShadowQuality.Disable, ShadowQuality.HardOnly, ShadowQuality.All, ShadowQuality.All };
-        static readonly ShadowResolution[] resolutions = { ShadowResolution.Low, ShadowResolution.Medium, ShadowResolution.High, ShadowResolution.VeryHigh };
+        static readonly int[] textureLimits = { 2, 1, 0 };
+        static readonly int[] samples = { 0, 2, 4 };
+        static readonly ShadowQuality[] shadowLevels = { ShadowQuality.Disable, ShadowQuality.HardOnly, ShadowQuality.All };
+        static readonly ShadowResolution[] resolutions = { ShadowResolution.Low, ShadowResolution.Medium, ShadowResolution.High };
         static int level = defaultLevel;
 
         public static int masterTextureLimit, antiAliasing;

@@ -16,7 +16,7 @@ public class CameraBehaviour : MonoBehaviour {
     [Header ("Wheel Camera Vision")]
     [SerializeField] protected Transform wheelPos;
 
-    [Header ("Wheel Camera Vision")]
+    [Header ("Observation Vision")]
     [SerializeField] protected Transform observationVision;
 
     //=================================================================================//

@@ -117,9 +117,9 @@ public class FuelController : MonoBehaviour
         }
     }
 
-    void BuyFuel(int percentFuel, int priceTottaly)
+    void BuyFuel(int percentFuel, int totalPrice)
     {
-        money -= priceTottaly;
+        money -= totalPrice;
         controller.fuel += percentFuel;
         // Saves the new money with the stored XP and a null position.
         saveGame.Save(money, PlayerPrefs.GetInt("XP"), null);

@@ -311,16 +311,16 @@ public class Settings : MonoBehaviour
         {
             // This key stores the sample count (0, 2, 4 or 8), not the dropdown index;
             // SetAntiAliasing and GetAntiAliasing save it the same way.
-            int m_antiLasing_Index = PlayerPrefs.GetInt("Anti_Aliasing");
+            int m_antiAliasing_Index = PlayerPrefs.GetInt("Anti_Aliasing");
 
-            QualitySettings.antiAliasing = m_antiLasing_Index;
+            QualitySettings.antiAliasing = m_antiAliasing_Index;
 
             // Any other sample count leaves the dropdown at its previous value, while
             // QualitySettings still gets the saved count.
-            if (m_antiLasing_Index == 0) antiAliasing_Dropdown.value = 0;
-            else if (m_antiLasing_Index == 2) antiAliasing_Dropdown.value = 1;
-            else if (m_antiLasing_Index == 4) antiAliasing_Dropdown.value = 2;
-            else if (m_antiLasing_Index == 8) antiAliasing_Dropdown.value = 3;
+            if (m_antiAliasing_Index == 0) antiAliasing_Dropdown.value = 0;
+            else if (m_antiAliasing_Index == 2) antiAliasing_Dropdown.value = 1;
+            else if (m_antiAliasing_Index == 4) antiAliasing_Dropdown.value = 2;
+            else if (m_antiAliasing_Index == 8) antiAliasing_Dropdown.value = 3;
         }
         else
         {
@@ -340,12 +340,12 @@ public class Settings : MonoBehaviour
     void SetAntiAliasing()
     {
         // Dropdown index to sample count: 0 gives 0, 1 gives 2, 2 gives 4, 3 gives 8.
-        int antiLasing_Index = antiAliasing_Dropdown.value;
+        int antiAliasing_Index = antiAliasing_Dropdown.value;
 
-        if (antiLasing_Index == 0) QualitySettings.antiAliasing = 0;
-        else if (antiLasing_Index == 1) QualitySettings.antiAliasing = 2;
-        else if (antiLasing_Index == 2) QualitySettings.antiAliasing = 4;
-        else if (antiLasing_Index == 3) QualitySettings.antiAliasing = 8;
+        if (antiAliasing_Index == 0) QualitySettings.antiAliasing = 0;
+        else if (antiAliasing_Index == 1) QualitySettings.antiAliasing = 2;
+        else if (antiAliasing_Index == 2) QualitySettings.antiAliasing = 4;
+        else if (antiAliasing_Index == 3) QualitySettings.antiAliasing = 8;
 
         PlayerPrefs.SetInt("Anti_Aliasing", QualitySettings.antiAliasing);
     }
@@ -355,15 +355,15 @@ public class Settings : MonoBehaviour
     // Pega o AntiAliasing do Unity:
     void GetAntiAliasing()
     {
-        int m_antiLasing_Index = QualitySettings.antiAliasing;
+        int m_antiAliasing_Index = QualitySettings.antiAliasing;
 
-        if (m_antiLasing_Index == 0) antiAliasing_Dropdown.value = 0;
-        else if (m_antiLasing_Index == 2) antiAliasing_Dropdown.value = 1;
-        else if (m_antiLasing_Index == 4) antiAliasing_Dropdown.value = 2;
-        else if (m_antiLasing_Index == 8) antiAliasing_Dropdown.value = 3;
+        if (m_antiAliasing_Index == 0) antiAliasing_Dropdown.value = 0;
+        else if (m_antiAliasing_Index == 2) antiAliasing_Dropdown.value = 1;
+        else if (m_antiAliasing_Index == 4) antiAliasing_Dropdown.value = 2;
+        else if (m_antiAliasing_Index == 8) antiAliasing_Dropdown.value = 3;
 
 
-        PlayerPrefs.SetInt("Anti_Aliasing", m_antiLasing_Index);
+        PlayerPrefs.SetInt("Anti_Aliasing", m_antiAliasing_Index);
     }
 
 

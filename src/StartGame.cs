@@ -11,7 +11,7 @@ public class StartGame : MonoBehaviour
     private int index;
     private GameObject bus;
     private Controllers controller;
-    private bool value;
+    private bool saveLocalPosition;
 
     void Start()
     {
@@ -61,10 +61,10 @@ public class StartGame : MonoBehaviour
         if ( posBus == null )
         {
             posBus = bus.transform;
-            value = false;
+            saveLocalPosition = false;
         }
 
-        if ( value == true )
+        if ( saveLocalPosition == true )
         {
             PlayerPrefs.SetFloat( index + "_PosX", posBus.transform.localPosition.x );
             PlayerPrefs.SetFloat( index + "_PosY", posBus.transform.localPosition.y );

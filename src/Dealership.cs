@@ -74,7 +74,7 @@ public class Dealership : MonoBehaviour
     {
         if(bus != null)
         {
-            Destroy(bus.gameObject);
+            Destroy(bus);
         }
 
         Quaternion rot = Quaternion.Euler(0, -90, 0);
@@ -96,7 +96,7 @@ public class Dealership : MonoBehaviour
         else
         {
             // Hidden when money is short; BuyBus still checks the balance again.
-            buy_Button.gameObject.SetActive(money >= vehicles.bus[index].price ? true : false);
+            buy_Button.gameObject.SetActive(money >= vehicles.bus[index].price);
             select_Button.gameObject.SetActive(false);
             priceBus_Text.text = string.Format("{0:C2}", vehicles.bus[index].price);
             switchSkin_Button.interactable = false;
@@ -181,7 +181,7 @@ public class Dealership : MonoBehaviour
     {
         // The settings and default panels always take opposite states; two toggles turn the camera
         // a full 360 degrees.
-        bool show = panelSettings_Animator.GetBool("Show") ? false : true;
+        bool show = !panelSettings_Animator.GetBool("Show");
         panelSettings_Animator.SetBool("Show", show);
         panelDefault_Animator.SetBool("Show", !show);
         Camera.main.transform.localEulerAngles += new Vector3(0, 180, 0);

@@ -138,6 +138,6 @@ public class FuelController : MonoBehaviour
     void Arrow()
     {
         // Needle angle: 0% gives 0°, 50% gives -67.5°, 100% gives -135°.
-        arrowFuel.transform.localEulerAngles = new Vector3(0, 0, (controller.fuel / 100) * -135);
+        arrowFuel.localEulerAngles = new Vector3(0, 0, (controller.fuel / 100) * -135);
     }
 }

@@ -108,7 +108,7 @@ public class MiniMapBehaviour : MonoBehaviour
         miniMap_Camera.rect = new Rect( 0.0f, 0.0f, 1.0f, 1.0f );
         miniMap_Camera.orthographicSize = 200.0f;
         posArrowPlayer = arrowPlayer_Transform.position;
-        nameCitys_Panel.gameObject.SetActive( true );
+        nameCitys_Panel.SetActive( true );
         miniMap = true;
         AudioListener.pause = true;
         // Zero timeScale freezes physics and timed updates; ExitMiniMap sets it back to 1.
@@ -131,19 +131,19 @@ public class MiniMapBehaviour : MonoBehaviour
 
     void Map()
     {
-        graphics_Panel.gameObject.SetActive( false );
-        controls_Panel.gameObject.SetActive( false );
+        graphics_Panel.SetActive( false );
+        controls_Panel.SetActive( false );
     }
 
     void Graphics()
     {
-        graphics_Panel.gameObject.SetActive( true );
-        controls_Panel.gameObject.SetActive( false );
+        graphics_Panel.SetActive( true );
+        controls_Panel.SetActive( false );
     }
 
     void Controls()
     {
-        graphics_Panel.gameObject.SetActive( false );
-        controls_Panel.gameObject.SetActive( true );
+        graphics_Panel.SetActive( false );
+        controls_Panel.SetActive( true );
     }
 }

@@ -105,7 +105,7 @@ public class PanelSkins : MonoBehaviour
             panelPriceSkin_Image.gameObject.SetActive(true);
             priceSkin_Text.text = string.Format("{0:C2}", priceSkin);
             // Example: with money at 200 and a price of 300, the buy button stays hidden.
-            buySkin_Button.gameObject.SetActive(dealership.money >= priceSkin ? true : false);
+            buySkin_Button.gameObject.SetActive(dealership.money >= priceSkin);
         }
 
         // BuySkin always buys the most recently previewed skin.

@@ -50,9 +50,8 @@ public class SelectTravel : MonoBehaviour
                 if (destinys[i].name == PlayerPrefs.GetString("IsTraveling") + " End")
                 {
                     destinys[i].gameObject.SetActive(true);
-                    var money_End = destinys[i].GetComponent<EndTravel>();
-                    money_End.money = PlayerPrefs.GetInt("Money_Travel");
-                    money_End.xp = PlayerPrefs.GetInt("XP_Travel");
+                    destinys[i].money = PlayerPrefs.GetInt("Money_Travel");
+                    destinys[i].xp = PlayerPrefs.GetInt("XP_Travel");
                 }
                 else
                 {
@@ -134,9 +133,8 @@ public class SelectTravel : MonoBehaviour
             if (destinys[i].name == nameTravel + " End")
             {
                 destinys[i].gameObject.SetActive(true);
-                var money_End = destinys[i].GetComponent<EndTravel>();
-                money_End.money = moneyTravel;
-                money_End.xp = xpTravel;
+                destinys[i].money = moneyTravel;
+                destinys[i].xp = xpTravel;
             }
         }
         // Saves the current money and XP before the journey keys are written.
@@ -163,7 +161,7 @@ public class SelectTravel : MonoBehaviour
     {
         arrowPlayer = miniMap_Script.arrowPlayer_Transform;
         posArrowPlayer = arrowPlayer.position;
-        miniMap_Script.nameCitys_Panel.gameObject.SetActive(true);
+        miniMap_Script.nameCitys_Panel.SetActive(true);
         miniMap_Script.enabled = false;
         // Widens and left-aligns the minimap view so it sits beside the list while the normal
         // minimap script is paused.

@@ -668,21 +668,21 @@ public class Settings : MonoBehaviour
         {
             if (value == 0)
             {
-                volante.gameObject.SetActive(false);
-                leftArrow.gameObject.SetActive(true);
-                rightArrow.gameObject.SetActive(true);
+                volante.SetActive(false);
+                leftArrow.SetActive(true);
+                rightArrow.SetActive(true);
             }
             else if (value == 1)
             {
-                volante.gameObject.SetActive(true);
-                leftArrow.gameObject.SetActive(false);
-                rightArrow.gameObject.SetActive(false);
+                volante.SetActive(true);
+                leftArrow.SetActive(false);
+                rightArrow.SetActive(false);
             }
             else if (value == 2)
             {
-                volante.gameObject.SetActive(false);
-                leftArrow.gameObject.SetActive(false);
-                rightArrow.gameObject.SetActive(false);
+                volante.SetActive(false);
+                leftArrow.SetActive(false);
+                rightArrow.SetActive(false);
             }
         }
     }

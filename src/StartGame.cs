@@ -66,20 +66,20 @@ public class StartGame : MonoBehaviour
 
         if ( saveLocalPosition == true )
         {
-            PlayerPrefs.SetFloat( index + "_PosX", posBus.transform.localPosition.x );
-            PlayerPrefs.SetFloat( index + "_PosY", posBus.transform.localPosition.y );
-            PlayerPrefs.SetFloat( index + "_PosZ", posBus.transform.localPosition.z );
+            PlayerPrefs.SetFloat( index + "_PosX", posBus.localPosition.x );
+            PlayerPrefs.SetFloat( index + "_PosY", posBus.localPosition.y );
+            PlayerPrefs.SetFloat( index + "_PosZ", posBus.localPosition.z );
         }
         else
         {
-            PlayerPrefs.SetFloat( index + "_PosX", posBus.transform.position.x );
-            PlayerPrefs.SetFloat( index + "_PosY", posBus.transform.position.y );
-            PlayerPrefs.SetFloat( index + "_PosZ", posBus.transform.position.z );
+            PlayerPrefs.SetFloat( index + "_PosX", posBus.position.x );
+            PlayerPrefs.SetFloat( index + "_PosY", posBus.position.y );
+            PlayerPrefs.SetFloat( index + "_PosZ", posBus.position.z );
         }
 
-        PlayerPrefs.SetFloat( index + "_RotX", posBus.transform.localEulerAngles.x );
-        PlayerPrefs.SetFloat( index + "_RotY", posBus.transform.localEulerAngles.y );
-        PlayerPrefs.SetFloat( index + "_RotZ", posBus.transform.localEulerAngles.z );
+        PlayerPrefs.SetFloat( index + "_RotX", posBus.localEulerAngles.x );
+        PlayerPrefs.SetFloat( index + "_RotY", posBus.localEulerAngles.y );
+        PlayerPrefs.SetFloat( index + "_RotZ", posBus.localEulerAngles.z );
 
         PlayerPrefs.SetFloat( index + "_Fuel", controller.fuel );
 

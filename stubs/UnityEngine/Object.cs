@@ -60,7 +60,6 @@ namespace UnityEngine
         internal bool active = true, isAsset, dontDestroy;
         public string tag = "Untagged";
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject() : this("New Game Object") { }
 
